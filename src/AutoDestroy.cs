@@ -14,6 +14,9 @@ public class AutoDestroy : MonoBehaviour
 
     void Update()
     {
-        
+        if (transform.position.y <= minY)
+        {
+            Destroy(gameObject);
+        }
     }
 }
