@@ -75,6 +75,7 @@ public partial class Game
         gm.BacukGroundOfpanel = gm.EndPanel.AddComponent<Image>();
         gm.FinalScorce = Make("FinalScore", gm.EndPanel).AddComponent<Text>();
         gm.HighScoreImage = Make("HighScoreImage", gm.EndPanel);
+        gm.HighScoreImage.SetActive(false);
         Button("PlayAgain", gm.EndPanel, gm.PlayAgainButton);
         Button("MainMenu", gm.EndPanel, gm.Go_To_MainMenu);
         gm.gameOverSound = new AudioClip { name = "game over" };

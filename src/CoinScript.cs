@@ -61,7 +61,7 @@ public class CoinScript : MonoBehaviour
         {
             print("100 Money");
             AS.clip = CoinSound;
-            AS.Play();
+            AudioSource.PlayClipAtPoint(AS.clip, transform.position);
 			PlayerPrefs.SetInt ("Money", PlayerPrefs.GetInt ("Money") + 50);
             Destroy(gameObject);
         }

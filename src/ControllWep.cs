@@ -50,7 +50,7 @@ public class ControllWep : MonoBehaviour
             MouseControll();
         }
 
-        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, Mathf.Clamp(transform.eulerAngles.z, MinMaxAngle.x, MinMaxAngle.y));
+        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, Mathf.Clamp(Space, MinMaxAngle.x, MinMaxAngle.y));
 
         Force = Mathf.Clamp(Force, MinMaxPower.x, MinMaxPower.y);
         // Fill shows charge as a fraction of max power, e.g. Force 10 of 20 fills half.

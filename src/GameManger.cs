@@ -89,7 +89,7 @@ public class GameManger : MonoBehaviour
             HighScoreImage.SetActive(true);
 
         }
-        else
+        else if (Score < PlayerPrefs.GetInt("HighScore"))
         {
             HighScoreImage.SetActive(false);
         }

@@ -9,7 +9,10 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
-    public class AudioClip : Object { }
+    public class AudioClip : Object
+    {
+        public float length = 1f;
+    }
 
     public class Material
     {
@@ -39,6 +42,17 @@ namespace UnityEngine
         {
             if (clip != null)
                 Console.WriteLine("sound: " + clip.name);
+        }
+
+        /// <summary>Plays the clip from a new object that is destroyed when the clip ends.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            var source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Destroy(go, clip.length);
         }
     }
 

@@ -146,7 +146,7 @@ namespace UnityEngine
 
         public Vector3 eulerAngles
         {
-            get => new Vector3(0f, 0f, worldAngle);
+            get => new Vector3(0f, 0f, (worldAngle % 360f + 360f) % 360f);
             set => rotation = Quaternion.AngleAxis(value.z, Vector3.forward);
         }
 

@@ -176,6 +176,10 @@ public class GameTests
         Run("mouse down", "mouse y 100", "frames 200");
         Assert.Equal(85f, Game.Find("Hand").transform.eulerAngles.z);
         Assert.Equal(1f, Get<Image>("ForceArrow").fillAmount);
+
+        Level();
+        Run("mouse down", "mouse y -1", "frames 50");
+        Assert.Equal(354f, Game.Find("Hand").transform.eulerAngles.z, 3);
     }
 
     [Fact]
@@ -231,8 +235,11 @@ public class GameTests
     public void CoinsPayAtSlahWithTheMagnetOrDriftUntilAWeaponHitsThem()
     {
         Level();
-        Hit();
-        Assert.Equal(2, Regex.Matches(Run("frames 100"), "sound: coin").Count);
+        string said = Hit();
+        for (int i = 0; i < 100 && Count("Coin") == 2; i++)
+            said += Run("frames 1");
+        Assert.Contains(Engine.sceneObjects, o => o.GetComponent<AudioSource>()?.clip?.name == "coin");
+        Assert.Equal(2, Regex.Matches(said + Run("frames 100"), "sound: coin").Count);
         Assert.Equal((100, 0), (Pref("Money"), Count("Coin")));
 
         Level(false, "pref Coins_Megnatis 1");
@@ -268,7 +275,7 @@ public class GameTests
         Assert.NotNull(Get<AudioSource>("MusicSource").clip);
         gm = Get<GameManger>("GameManger");
         (gm.D, gm.S, gm.Score) = (0, 0.01f, 300);
-        Run("frames 1");
+        Run("frames 2");
         Assert.Equal(300, Pref("HighScore"));
         Assert.True(Shown("HighScoreImage"));
         Assert.Null(Get<AudioSource>("MusicSource").clip);
