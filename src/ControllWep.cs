@@ -14,7 +14,7 @@ public class ControllWep : MonoBehaviour
     public Image forceArrow;
     float Force;
 
-    float Space;
+    float Angle;
 
     public float fullSpeed = 7f;
     public float smooth = 0.12f;
@@ -50,7 +50,7 @@ public class ControllWep : MonoBehaviour
             MouseControll();
         }
 
-        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, Mathf.Clamp(Space, MinMaxAngle.x, MinMaxAngle.y));
+        transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, Mathf.Clamp(Angle, MinMaxAngle.x, MinMaxAngle.y));
 
         Force = Mathf.Clamp(Force, MinMaxPower.x, MinMaxPower.y);
         // Fill shows charge as a fraction of max power, e.g. Force 10 of 20 fills half.
@@ -71,8 +71,8 @@ public class ControllWep : MonoBehaviour
         if (touch1.phase == TouchPhase.Moved)
         { 
             // Vertical drag adds to the aim angle in degrees, scaled by smooth and 0.1.
-            Space += touch1.deltaPosition.y * smooth *0.1f;
-            transform.rotation = Quaternion.AngleAxis(Space, Vector3.forward);
+            Angle += touch1.deltaPosition.y * smooth *0.1f;
+            transform.rotation = Quaternion.AngleAxis(Angle, Vector3.forward);
         }
 
         else if(touch1.phase ==TouchPhase.Ended)
@@ -84,8 +84,8 @@ public class ControllWep : MonoBehaviour
     {
         if (Input.GetMouseButton(0))
         {
-            Space += Input.GetAxis("Mouse Y") * smooth;
-            transform.rotation = Quaternion.AngleAxis(Space, Vector3.forward);
+            Angle += Input.GetAxis("Mouse Y") * smooth;
+            transform.rotation = Quaternion.AngleAxis(Angle, Vector3.forward);
             Force += Time.deltaTime * fullSpeed;
         }
 
@@ -98,7 +98,7 @@ public class ControllWep : MonoBehaviour
     void ThrowObject()
     {
         print("!!");
-        GameObject Go = Instantiate(WEP, InstatiotPos.position, Quaternion.identity) as GameObject;
+        GameObject Go = Instantiate(WEP, InstatiotPos.position, Quaternion.identity);
 
         // Direction runs from the hand pivot to the spawn point, so it follows the current
         // rotation.
