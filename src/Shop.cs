@@ -33,7 +33,7 @@ public class Shop : MonoBehaviour
         int currentIteamNumber;
 
     Iteam[] CurrentItems;
-    int currentIteamsss; //0 = Wep , 1 world, 2 = other
+    int currentList; //0 = Wep , 1 world, 2 = other
     void Awake()
     {
        
@@ -45,7 +45,7 @@ public class Shop : MonoBehaviour
         // values. Names are PlayerPrefs keys, so they must be unique across all three lists.
         if(PlayerPrefs.GetInt("FirstTime") == 0)
         {
-            GetPirceForFirstTime();
+            GetPriceForFirstTime();
             PlayerPrefs.SetInt("FirstTime", 1);
 			print("first Time");
         }
@@ -96,11 +96,11 @@ public class Shop : MonoBehaviour
         {
             BuyButton.SetActive(false);
             UseButton.SetActive(true);
-            if(currentIteamsss == 0 && PlayerPrefs.GetInt("CurrentWep") == currentIteamNumber)
+            if(currentList == 0 && PlayerPrefs.GetInt("CurrentWep") == currentIteamNumber)
             {
                 UseButton.GetComponent<Button>().interactable = false;
             }
-            else if(currentIteamsss == 1 && PlayerPrefs.GetInt("CurrentWorld") == currentIteamNumber)
+            else if(currentList == 1 && PlayerPrefs.GetInt("CurrentWorld") == currentIteamNumber)
             {
                 UseButton.GetComponent<Button>().interactable = false;
             }
@@ -121,20 +121,20 @@ public class Shop : MonoBehaviour
     public void Select_WEP_Iteams()
     {
         CurrentItems = Wep_Iteams;
-        currentIteamsss = 0;
+        currentList = 0;
     }
     public void Select_World_Iteams()
     {
         CurrentItems = world_Iteams;
-        currentIteamsss = 1;
+        currentList = 1;
     }
     public void Select_other_Iteams()
     {
         CurrentItems = other_Iteams;
-        currentIteamsss = 2;
+        currentList = 2;
     }
 
-    void GetPirceForFirstTime()
+    void GetPriceForFirstTime()
     {
         foreach (Iteam m in Wep_Iteams) {
             m.CurrentPrice = m.price;
@@ -188,13 +188,13 @@ public class Shop : MonoBehaviour
     public void useThisIteam()
     {
         // Only weapon and world choices are saved; the third list has no selection key.
-        if(currentIteamsss == 0)
+        if(currentList == 0)
         {
             // The list index is saved as is, so it must match the Hands and WEPONES order in
             // ControllWep and the maps order in BackgroundManger.
             PlayerPrefs.SetInt("CurrentWep", currentIteamNumber);
         }
-        else if(currentIteamsss == 1)
+        else if(currentList == 1)
         {
             PlayerPrefs.SetInt("CurrentWorld", currentIteamNumber);
         }
