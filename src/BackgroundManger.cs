@@ -8,7 +8,7 @@ public class BackgroundManger : MonoBehaviour
 
     private Transform slah;
 
-    private bool Came;
+    private bool SpawnedNext;
 
     private bool OneTime;
 
@@ -23,7 +23,7 @@ public class BackgroundManger : MonoBehaviour
     }
     void Start()
     {
-        Came = false;
+        SpawnedNext = false;
         OneTime = true;
         slah = GameObject.FindGameObjectWithTag("Slah").transform;
         // CurrentWorld is the world index saved by the shop, 0 if never set; it must be within
@@ -36,10 +36,10 @@ public class BackgroundManger : MonoBehaviour
     void Update()
     {
         transform.Translate(Vector3.right * speed * Time.deltaTime);
-        DoIt();
+        SpawnNextOrRemove();
     }
 
-    void DoIt()
+    void SpawnNextOrRemove()
     {
         // Start resets OneTime on each clone, so every tile spawns one successor 300 units ahead
         // once Slah is within 50 units.
@@ -47,13 +47,13 @@ public class BackgroundManger : MonoBehaviour
         {
             Vector3 target = transform.position + Vector3.right * 300;
             Instantiate(gameObject, target, Quaternion.identity);
-            Came = true;
+            SpawnedNext = true;
             OneTime = false;
         }
 
         // Only a tile that has spawned its successor is removed, 5 s after passing 155 units from
         // Slah.
-        if (Vector3.Distance(slah.position, transform.position) > 155f && Came)
+        if (Vector3.Distance(slah.position, transform.position) > 155f && SpawnedNext)
         {
             Destroy(gameObject, 5f);
             OneTime = false;

@@ -38,8 +38,8 @@ public class WepForce : MonoBehaviour
     public void GO(Vector3 dir, float Force)
     {
         // z is dropped; the length of dir still scales the push.
-        Vector2 normalizedDir = new Vector2(dir.x, dir.y);
+        Vector2 dir2D = new Vector2(dir.x, dir.y);
         // A dir of (1,0) with Force 2 pushes with (100,0).
-        rig.AddForce(normalizedDir * 50*Force);
+        rig.AddForce(dir2D * 50*Force);
     }
 }
